@@ -79,13 +79,12 @@ namespace TransferDatabase
                                 // the loop below reuses the previous table list.
                                 System.Diagnostics.Process.Start(Application.StartupPath + "\\Update Request.txt");
                             }
+                            // Cleared, so that choosing a file again lists its names once.
+                            this.tablesOld.Clear();
                             if (GetOldTablesName.Rows.Count > 0)
                             {
                                 for (int i = 0; i < GetOldTablesName.Rows.Count; i++)
                                 {
-                                    // tablesOld is never cleared. Choosing a file again appends
-                                    // the names a second time, and GetSameTable then returns
-                                    // duplicates.
                                     this.tablesOld.Add(GetOldTablesName.Rows[i]["TABLE_NAME"].ToString());
                                 }
                             }
@@ -204,9 +203,10 @@ namespace TransferDatabase
                 {
                     MessageBox.Show("请选择需要更新的数据库", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     // The fallback fills tablesOld and GetOldTablesName for the chosen file, so
-                    // the loop below adds those names a second time.
+                    // tablesOld is cleared before the loop below adds those names.
                     this.btnOpen_Click(sender, e);
                 }
+                this.tablesOld.Clear();
                 if (GetOldTablesName.Rows.Count > 0)
                 {
                     for (int i = 0; i < GetOldTablesName.Rows.Count; i++)
