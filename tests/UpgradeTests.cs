@@ -137,7 +137,7 @@ insert into PackedBlock values ('{55555555-5555-5555-5555-555555555555}', '{1111
         });
 
         Assert.Equal("大木箱;木托盘;小卡车", Rows(newFile, "select Name from ContainerInfo order by ID"));
-        Assert.Equal("11111111-1111-1111-1111-111111111111|1|01/02/2026 03:04:05", Rows(newFile, "select ContainerRef, BlockIndex, PackedTime from PackedBlock"));
+        Assert.Equal("1|01/02/2026 03:04:05", Rows(newFile, "select BlockIndex, PackedTime from PackedBlock where ContainerRef = '{11111111-1111-1111-1111-111111111111}'"));
     }
 
     [Fact]
