@@ -126,10 +126,9 @@ namespace TransferDatabase
                 // from names only, so a second run gives the same result.
                 ConvertContainerType();
                 this.loadFiles();
+                // The form closes after the upgrade; with no path given, it stays open.
+                this.Close();
             }
-            // The form closes in both branches, including right after the message when no path was
-            // given.
-            this.Close();
         }
 
         public void loadFiles()
@@ -272,7 +271,7 @@ namespace TransferDatabase
                             result = result + "[" + oldTable.Columns[i].ToString() + "],";
                         }
                     }
-                    if (oldTable.Columns[i].ToString().ToLower() == newTable.Columns[j].ToString().ToLower())
+                    else if (oldTable.Columns[i].ToString().ToLower() == newTable.Columns[j].ToString().ToLower())
                     {
                         result = result + "[" + oldTable.Columns[i].ToString() + "],";
                     }
@@ -368,10 +367,9 @@ namespace TransferDatabase
                 //数据类型转换之后进行数据转移
                 MoveOldDateToNew();
             }
-            catch
+            catch (Exception ex)
             {
-                // Every failure, whatever its cause, ends here with this one message.
-                MessageBox.Show("Please turn off the Access database!");
+                MessageBox.Show(ex.Message.ToString());
             }
         }
 
@@ -485,9 +483,9 @@ namespace TransferDatabase
                                     {
                                         for (int f = 0; f < s1.Length; f++)
                                         {
-                                            // Boolean values reach s1 through QuoteText as 'True'
-                                            // or 'False'. They are rewritten as 1 and 0 so the SET
-                                            // clause receives a number.
+                                            // Boolean values reach s1 unquoted, as True or False;
+                                            // a quoted 'True' or 'False' is rewritten as 1 and 0 so
+                                            // the SET clause receives a number.
                                             if (s1[f].ToString() == "'False'")
                                             {
                                                 s1[f] = "0";
@@ -561,9 +559,10 @@ namespace TransferDatabase
                                         sqlstr1 = "";
                                         // Drops the first placeholder so s1[1] can fill the second
                                         // column. From "'0',0", IndexOf gives 3 and the substring
-                                        // from 4 is "0".
+                                        // from 4 is "0". With a single placeholder, s1[1] takes its
+                                        // place alone.
                                         int position = valueInsert.IndexOf(",") + 1;
-                                        valueInsert = s1[1] + "," + valueInsert.Substring(position);
+                                        valueInsert = s1[1] + (position > 0 ? "," + valueInsert.Substring(position) : "");
 
                                         sqlstr1 = "insert into " + sametables[i] + " values (" + s1[0] + "," + valueInsert + ")";
                                         mydbNew.ExcuteSQL(sqlstr1);
@@ -647,25 +646,25 @@ namespace TransferDatabase
                     ContainerName = oldTable.Rows[i]["Name"].ToString();
                     // ID is wrapped as a '{...}' GUID literal for the WHERE clause.
                     ContainerID = "'{" + oldTable.Rows[i]["ID"].ToString() + "}'";
-                    // LastIndexOf > 0 requires the text to occur past the first character: "木箱"
-                    // matches, but "箱" alone does not. The checks run in order and each may
-                    // overwrite type, so a name containing both 卡车 and 箱子 ends as -1.
-                    if (ContainerName.LastIndexOf("箱") > 0 || ContainerName.LastIndexOf("柜") > 0)
+                    // The text may stand anywhere in the name: "木箱" and "箱" both match. The
+                    // checks run in order and each may overwrite type, so a name containing both
+                    // 卡车 and 箱子 ends as -1.
+                    if (ContainerName.LastIndexOf("箱") >= 0 || ContainerName.LastIndexOf("柜") >= 0)
                     {
                         string strCtype = "update ContainerInfo set type=-1 where ID=" + ContainerID;
                         mydbNew.ExecuteSQLNonquery(strCtype);
                     }
-                    if (ContainerName.LastIndexOf("板") > 0 || ContainerName.LastIndexOf("盘") > 0)
+                    if (ContainerName.LastIndexOf("板") >= 0 || ContainerName.LastIndexOf("盘") >= 0)
                     {
                         string strCtype = "update ContainerInfo set type=1 where ID=" + ContainerID;
                         mydbNew.ExecuteSQLNonquery(strCtype);
                     }
-                    if (ContainerName.LastIndexOf("卡车") > 0)
+                    if (ContainerName.LastIndexOf("卡车") >= 0)
                     {
                         string strCtype = "update ContainerInfo set type=-2 where ID=" + ContainerID;
                         mydbNew.ExecuteSQLNonquery(strCtype);
                     }
-                    if (ContainerName.LastIndexOf("箱子") > 0)
+                    if (ContainerName.LastIndexOf("箱子") >= 0)
                     {
                         string strCtype = "update ContainerInfo set type=-1 where ID=" + ContainerID;
                         mydbNew.ExecuteSQLNonquery(strCtype);
@@ -712,7 +711,7 @@ namespace TransferDatabase
             {
                 return "single";
             }
-            if (type == "System.Boolen")
+            if (type == "System.Boolean")
             {
                 return "bit";
             }

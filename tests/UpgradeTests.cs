@@ -104,7 +104,7 @@ insert into Users values ('admin', 'it''s', 1);";
     }
 
     [Fact]
-    public void GetSameColumnIgnoresCaseAndNamesUsersColumnsTwice()
+    public void GetSameColumnIgnoresCaseAndNamesUsersColumnsOnce()
     {
         Execute(oldFile, "drop table Users; create table Users (username varchar(50), PASSWORD varchar(50), Age int);");
 
@@ -112,7 +112,7 @@ insert into Users values ('admin', 'it''s', 1);";
         {
             Choose(form);
             Assert.Equal("[ID],[Name],[Length],[Width],[Height]", form.GetSameColumn("GoodsInfo"));
-            Assert.Equal("[username],[username],[PASSWORD],[PASSWORD]", form.GetSameColumn("Users"));
+            Assert.Equal("[username],[PASSWORD]", form.GetSameColumn("Users"));
         });
     }
 
@@ -125,10 +125,12 @@ insert into Users values ('admin', 'it''s', 1);";
     }
 
     [Fact]
-    public void MoveOldDateToNewUpdatesRowsWhoseKeyExists()
+    public void MoveOldDateToNewInsertsOrUpdatesByKey()
     {
         Execute(newFile, @"insert into ContainerInfo (ID, Name, Type) values ('{11111111-1111-1111-1111-111111111111}', '旧名', 0);
-insert into PackedBlock values ('{55555555-5555-5555-5555-555555555555}', '{11111111-1111-1111-1111-111111111111}', 9, '2020-01-01 00:00:00');");
+insert into PackedBlock values ('{55555555-5555-5555-5555-555555555555}', '{11111111-1111-1111-1111-111111111111}', 9, '2020-01-01 00:00:00');
+create table TaskNote (TaskRef guid, Note varchar(50));");
+        Execute(oldFile, "create table TaskNote (TaskRef guid, Note varchar(50)); insert into TaskNote values ('{55555555-5555-5555-5555-555555555555}', '加急');");
 
         Show(() => new frmUpdate(), form =>
         {
@@ -138,6 +140,8 @@ insert into PackedBlock values ('{55555555-5555-5555-5555-555555555555}', '{1111
 
         Assert.Equal("大木箱;木托盘;小卡车", Rows(newFile, "select Name from ContainerInfo order by ID"));
         Assert.Equal("1|01/02/2026 03:04:05", Rows(newFile, "select BlockIndex, PackedTime from PackedBlock where ContainerRef = '{11111111-1111-1111-1111-111111111111}'"));
+        // A TaskRef table of two columns takes the old row whole.
+        Assert.Equal("55555555-5555-5555-5555-555555555555|加急", Rows(newFile, "select * from TaskNote"));
     }
 
     [Fact]
@@ -150,7 +154,7 @@ insert into PackedBlock values ('{55555555-5555-5555-5555-555555555555}', '{1111
 
         Show(() => new frmUpdate(), form => form.ConvertContainerType());
 
-        Assert.Equal("箱|0;铁柜|-1;木板|1;小卡车|-2;大卡车箱子|-1", Rows(newFile, "select Name, Type from ContainerInfo order by ID"));
+        Assert.Equal("箱|-1;铁柜|-1;木板|1;小卡车|-2;大卡车箱子|-1", Rows(newFile, "select Name, Type from ContainerInfo order by ID"));
     }
 
     // Puts the old database's path into the path box, then clicks 指定旧数据库位置; the file dialog
