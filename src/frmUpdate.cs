@@ -56,7 +56,7 @@ namespace TransferDatabase
                 }
 
                 //取得全部表名
-                if (txtDataPath.Text.Trim().ToString() != "" && txtDataPath.Text.Trim().ToString() != null)
+                if (txtDataPath.Text.Trim() != "" && txtDataPath.Text.Trim() != null)
                 {
                     // A path with no dot makes LastIndexOf return -1 and Substring throw, which
                     // lands in the catch below.
@@ -96,7 +96,7 @@ namespace TransferDatabase
             }
             catch (Exception exp)
             {
-                MessageBox.Show(exp.Message.ToString());
+                MessageBox.Show(exp.Message);
                 // The .ldb is the Jet lock file beside the copy.
                 File.Delete(@"c:\database.ldb");
                 File.Delete(@"c:\database.mdb");
@@ -136,12 +136,11 @@ namespace TransferDatabase
             this.btnCancel.Enabled = false;
             endTime = DateTime.Now;
             TimeSpan ts = endTime - startTime;
-            int minvalue = 0; int i;
+            int i;
+            pbProgress.Minimum = 20;
             // Milliseconds is only the 0–999 part of the elapsed time. An elapsed 1.35 s gives 350
             // and a Maximum of 350000.
-            minvalue = int.Parse(ts.Milliseconds.ToString());
-            pbProgress.Minimum = 20;
-            pbProgress.Maximum = int.Parse((minvalue * 1000).ToString());
+            pbProgress.Maximum = ts.Milliseconds * 1000;
             pbProgress.Step = 1;
             // Runs only after CheckColumnType and ConvertContainerType have returned.
             for (i = 0; i <= pbProgress.Maximum; i++)
@@ -175,7 +174,7 @@ namespace TransferDatabase
             }
             catch (Exception exp)
             {
-                MessageBox.Show(exp.Message.ToString());
+                MessageBox.Show(exp.Message);
             }
 
             // If opening fails, GetNewTablesName is still the empty table created above, so this
@@ -222,7 +221,7 @@ namespace TransferDatabase
                     ConvertContainerType();
                     this.Close();
                 }
-                catch (Exception e1)
+                catch
                 {
                     this.Close();
                 }
@@ -240,7 +239,7 @@ namespace TransferDatabase
             {
                 for (int j = 0; j < newDataBase.Count; j++)
                 {
-                    if (oldDataBase[i].ToString() == newDataBase[j].ToString())
+                    if (oldDataBase[i] == newDataBase[j])
                     {
                         result.Add(oldDataBase[i]);
                     }
@@ -256,10 +255,8 @@ namespace TransferDatabase
         public string GetSameColumn(string table)
         {
             string result = "";
-            DataTable oldTable = new DataTable();
-            DataTable newTable = new DataTable();
-            oldTable = mydbOld.SelectToDataTable("select * from " + table);
-            newTable = mydbNew.SelectToDataTable("select * from " + table);
+            DataTable oldTable = mydbOld.SelectToDataTable("select * from " + table);
+            DataTable newTable = mydbNew.SelectToDataTable("select * from " + table);
             for (int i = 0; i < oldTable.Columns.Count; i++)
             {
                 for (int j = 0; j < newTable.Columns.Count; j++)
@@ -288,16 +285,15 @@ namespace TransferDatabase
         {
             DataTable oldTable = new DataTable();
             DataTable newTable = new DataTable();
-            List<string> sametables = new List<string>();
-            sametables = GetSameTable(this.tablesOld, this.tablesNew);
+            List<string> sametables = GetSameTable(this.tablesOld, this.tablesNew);
 
             try
             {
                 for (int i = 0; i < sametables.Count; i++)
                 {
-                    oldTable = mydbOld.SelectToDataTable("select * from " + sametables[i].ToString());
+                    oldTable = mydbOld.SelectToDataTable("select * from " + sametables[i]);
 
-                    newTable = mydbNew.SelectToDataTable("select * from " + sametables[i].ToString());
+                    newTable = mydbNew.SelectToDataTable("select * from " + sametables[i]);
 
                     for (int j = 0; j < oldTable.Columns.Count; j++)
                     {
@@ -369,7 +365,7 @@ namespace TransferDatabase
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -379,12 +375,8 @@ namespace TransferDatabase
             DataTable oldTable = new DataTable();
             DataTable newTable = new DataTable();
             List<string> sametables = new List<string>();
-            string value = "";
             string oldColumn = "";
             string valueInsert = "";
-            int index = 0;
-            List<object> valueCountOld = new List<object>();
-            List<object> valuecountNew = new List<object>();
 
             try
             {
@@ -392,14 +384,12 @@ namespace TransferDatabase
                 for (int i = 0; i < sametables.Count; i++)
                 {
                     oldColumn = GetSameColumn(sametables[i]);
-                    oldTable = mydbOld.SelectToDataTable("select " + oldColumn + " from " + sametables[i].ToString());
-                    newTable = mydbNew.SelectToDataTable("select * from " + sametables[i].ToString());
+                    oldTable = mydbOld.SelectToDataTable("select " + oldColumn + " from " + sametables[i]);
+                    newTable = mydbNew.SelectToDataTable("select * from " + sametables[i]);
                     if (oldTable.Rows.Count > 0)
                     {
                         for (int j = 0; j < oldTable.Rows.Count; j++)
                         {
-                            value = "";
-                            valueCountOld.Clear();
                             List<string> rowValues = new List<string>();
 
                             for (int k = 0; k < oldTable.Columns.Count; k++)
@@ -425,10 +415,6 @@ namespace TransferDatabase
                                 }
 
                             }
-                            value = string.Join(",", rowValues);
-
-                            valueCountOld.Add(value);
-
                             string[] s1 = rowValues.ToArray();
                             // s2 holds the bracketed names from GetSameColumn, so s2[f] and s1[f]
                             // refer to the same column.
@@ -486,11 +472,11 @@ namespace TransferDatabase
                                             // Boolean values reach s1 unquoted, as True or False;
                                             // a quoted 'True' or 'False' is rewritten as 1 and 0 so
                                             // the SET clause receives a number.
-                                            if (s1[f].ToString() == "'False'")
+                                            if (s1[f] == "'False'")
                                             {
                                                 s1[f] = "0";
                                             }
-                                            else if (s1[f].ToString() == "'True'")
+                                            else if (s1[f] == "'True'")
                                             {
                                                 s1[f] = "1";
                                             }
@@ -505,11 +491,11 @@ namespace TransferDatabase
                                     {
                                         for (int f = 0; f < s1.Length; f++)
                                         {
-                                            if (s1[f].ToString() == "'False'")
+                                            if (s1[f] == "'False'")
                                             {
                                                 s1[f] = "0";
                                             }
-                                            else if (s1[f].ToString() == "'True'")
+                                            else if (s1[f] == "'True'")
                                             {
                                                 s1[f] = "1";
                                             }
@@ -529,7 +515,6 @@ namespace TransferDatabase
                                 {
                                     if (sametables[i].ToLower() == "packedblock")
                                     {
-                                        sqlstr1 = "";
                                         // For PackedBlock the key spans three columns, so the
                                         // first two placeholders give way to s1[1] and s1[2]. The
                                         // +3 skips the first placeholder plus a two-character
@@ -542,11 +527,11 @@ namespace TransferDatabase
                                         mydbNew.ExcuteSQL(sqlstr1);
                                         for (int f = 0; f < s1.Length; f++)
                                         {
-                                            if (s1[f].ToString() == "'False'")
+                                            if (s1[f] == "'False'")
                                             {
                                                 s1[f] = "0";
                                             }
-                                            else if (s1[f].ToString() == "'True'")
+                                            else if (s1[f] == "'True'")
                                             {
                                                 s1[f] = "1";
                                             }
@@ -556,7 +541,6 @@ namespace TransferDatabase
                                     }
                                     else
                                     {
-                                        sqlstr1 = "";
                                         // Drops the first placeholder so s1[1] can fill the second
                                         // column. From "'0',0", IndexOf gives 3 and the substring
                                         // from 4 is "0". With a single placeholder, s1[1] takes its
@@ -568,11 +552,11 @@ namespace TransferDatabase
                                         mydbNew.ExcuteSQL(sqlstr1);
                                         for (int f = 0; f < s1.Length; f++)
                                         {
-                                            if (s1[f].ToString() == "'False'")
+                                            if (s1[f] == "'False'")
                                             {
                                                 s1[f] = "0";
                                             }
-                                            else if (s1[f].ToString() == "'True'")
+                                            else if (s1[f] == "'True'")
                                             {
                                                 s1[f] = "1";
                                             }
@@ -589,11 +573,11 @@ namespace TransferDatabase
                                     // insert.
                                     for (int f = 1; f < s1.Length; f++)
                                     {
-                                        if (s1[f].ToString() == "'False'")
+                                        if (s1[f] == "'False'")
                                         {
                                             s1[f] = "0";
                                         }
-                                        else if (s1[f].ToString() == "'True'")
+                                        else if (s1[f] == "'True'")
                                         {
                                             s1[f] = "1";
                                         }
@@ -607,11 +591,11 @@ namespace TransferDatabase
                             {
                                 for (int f = 1; f < s1.Length; f++)
                                 {
-                                    if (s1[f].ToString() == "'False'")
+                                    if (s1[f] == "'False'")
                                     {
                                         s1[f] = "0";
                                     }
-                                    else if (s1[f].ToString() == "'True'")
+                                    else if (s1[f] == "'True'")
                                     {
                                         s1[f] = "1";
                                     }
@@ -627,7 +611,7 @@ namespace TransferDatabase
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -673,7 +657,7 @@ namespace TransferDatabase
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -684,8 +668,7 @@ namespace TransferDatabase
 
         public bool CheckExistRecord(Guid oldID, Guid newID)
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         /// <summary>
@@ -702,10 +685,6 @@ namespace TransferDatabase
             if (type == "System.Int32" || type == "System.Int64")
             {
                 return "int";
-            }
-            if (type == "System.Guid")
-            {
-                return "guid";
             }
             if (type == "System.Single")
             {
