@@ -122,7 +122,7 @@ namespace TransferDatabase
                 Thread.Sleep(2000);
                 startTime = DateTime.Now;
                 CheckColumnType();
-                // ConvertContainerType also runs at the end of MoveOldDateToNew. It sets types
+                // ConvertContainerType also runs at the end of MoveOldDataToNew. It sets types
                 // from names only, so a second run gives the same result.
                 ConvertContainerType();
                 this.loadFiles();
@@ -348,12 +348,12 @@ namespace TransferDatabase
                         {
                             if (oldTable.Columns[j].ToString().ToLower() == "code")
                             {
-                                string sqlAlGrDescribtion = "alter table " + sametables[i] + " add Description memo";
+                                string sqlAddDescription = "alter table " + sametables[i] + " add Description memo";
                                 // Description must take name before name is overwritten by code,
                                 // or the original name is lost.
                                 string sqlstr = "update " + sametables[i] + " set Description=name ";
                                 string sqlstrCopy = "update " + sametables[i] + " set  name=code";
-                                mydbOld.ExcuteSQL(sqlAlGrDescribtion);
+                                mydbOld.ExcuteSQL(sqlAddDescription);
                                 mydbOld.ExecuteSQLNonquery(sqlstr);
                                 mydbOld.ExecuteSQLNonquery(sqlstrCopy);
                             }
@@ -361,7 +361,7 @@ namespace TransferDatabase
                     }
                 }
                 //数据类型转换之后进行数据转移
-                MoveOldDateToNew();
+                MoveOldDataToNew();
             }
             catch (Exception ex)
             {
@@ -370,7 +370,7 @@ namespace TransferDatabase
         }
 
         //数据转移来，写一个方法，判断更行数据库或者插入到哪个表中，然后把哪个表中相同的列做成list哈组集合，执行
-        public void MoveOldDateToNew()
+        public void MoveOldDataToNew()
         {
             DataTable oldTable = new DataTable();
             DataTable newTable = new DataTable();
@@ -419,7 +419,7 @@ namespace TransferDatabase
                             // s2 holds the bracketed names from GetSameColumn, so s2[f] and s1[f]
                             // refer to the same column.
                             string[] s2 = oldColumn.Split(',');
-                            List<string> valueCountNew = new List<string>();
+                            List<string> keysNew = new List<string>();
                             valueInsert = "";
                             // Starts at 1 because column 0 is filled from s1[0] in the insert.
                             // Every other column gets a placeholder, and the update loops then
@@ -453,17 +453,17 @@ namespace TransferDatabase
                             {
                                 if (newTable.Columns[0].DataType.ToString() == "System.Guid")
                                 {
-                                    valueCountNew.Add("'{" + newTable.Rows[k][0].ToString() + "}'");    
+                                    keysNew.Add("'{" + newTable.Rows[k][0].ToString() + "}'");    
                                 }
                                 else
                                 {
-                                    valueCountNew.Add(QuoteText(newTable.Rows[k][0].ToString()));
+                                    keysNew.Add(QuoteText(newTable.Rows[k][0].ToString()));
                                 }
 
                                 // Matching assumes the first shared column of the old row and the
                                 // first column of the new table hold the same key. Both sides are
                                 // quoted the same way, so a plain string comparison can match.
-                                if (valueCountNew[k] == s1[0])
+                                if (keysNew[k] == s1[0])
                                 {
                                     if (newTable.Columns[0].ToString().ToLower() == "taskref")
                                     {
@@ -508,7 +508,7 @@ namespace TransferDatabase
                             }
                             // Inserts only when no row of the new table matched the key. The row
                             // is created with placeholders first and then filled column by column.
-                            if (!valueCountNew.Contains(s1[0]))
+                            if (!keysNew.Contains(s1[0]))
                             {
                                 string sqlstr1 = "";
                                 if (newTable.Columns[0].ToString().ToLower() == "taskref")
@@ -587,7 +587,7 @@ namespace TransferDatabase
                                 }
                             }
 
-                            if (valueCountNew.Equals(s1[0]))
+                            if (keysNew.Equals(s1[0]))
                             {
                                 for (int f = 1; f < s1.Length; f++)
                                 {
@@ -673,7 +673,7 @@ namespace TransferDatabase
 
         /// <summary>
         /// Maps a .NET type name to the keyword used in ALTER COLUMN and to the quoting choice in
-        /// MoveOldDateToNew. Int64 also maps to int. Any type not listed falls through to decimal,
+        /// MoveOldDataToNew. Int64 also maps to int. Any type not listed falls through to decimal,
         /// and those values are quoted as text.
         /// </summary>
         public string ConvertToOleDBType(string type)

@@ -125,7 +125,7 @@ insert into Users values ('admin', 'it''s', 1);";
     }
 
     [Fact]
-    public void MoveOldDateToNewInsertsOrUpdatesByKey()
+    public void MoveOldDataToNewInsertsOrUpdatesByKey()
     {
         Execute(newFile, @"insert into ContainerInfo (ID, Name, Type) values ('{11111111-1111-1111-1111-111111111111}', '旧名', 0);
 insert into PackedBlock values ('{55555555-5555-5555-5555-555555555555}', '{11111111-1111-1111-1111-111111111111}', 9, '2020-01-01 00:00:00');
@@ -135,7 +135,7 @@ create table TaskNote (TaskRef guid, Note varchar(50));");
         Show(() => new frmUpdate(), form =>
         {
             Choose(form);
-            form.MoveOldDateToNew();
+            form.MoveOldDataToNew();
         });
 
         Assert.Equal("大木箱;木托盘;小卡车", Rows(newFile, "select Name from ContainerInfo order by ID"));
